@@ -1,0 +1,7 @@
+namespace HelpEngineV2.Scene
+{
+    public enum FlowAspectEnum
+    {
+        Up,Buttom,Left,Right
+    }
+}
