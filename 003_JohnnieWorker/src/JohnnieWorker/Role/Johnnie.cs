@@ -2,7 +2,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using HelpEngineV2;
-using HelpEngineV2.Generic;
 using HelpEngineV2.Physics;
 using HelpEngineV2.Visual;
 using JohnnieWorker.Data;

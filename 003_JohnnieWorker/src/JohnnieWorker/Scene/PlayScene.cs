@@ -334,7 +334,7 @@ namespace JohnnieWorker.Scene
 
         private void GoToMenu()
         {
-            SceneManager.Navigate("Menu", null, new Flow(Game, new FlowSetting(400, 0, FlowAspectEnum.TopvBottom)));
+            SceneManager.Navigate("Menu", null, new Flow(Game, new FlowSetting(400, 0, FlowAspectEnum.Buttom)));
         }
 
         private void johnnie_OnDied(Johnnie obj)

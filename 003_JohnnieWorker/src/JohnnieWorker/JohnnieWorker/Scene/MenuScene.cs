@@ -104,19 +104,19 @@ namespace JohnnieWorker.Scene
         void Other_Click(object sender, TouchEvenArgs e)
         {
             this.ButtonClick.Play();
-            this.SceneManager.Navigate("OtherApp", null, new Flow(Game, new FlowSetting(400, 0, FlowAspectEnum.ButtonLeftRight)));
+            this.SceneManager.Navigate("OtherApp", null, new Flow(Game, new FlowSetting(400, 0, FlowAspectEnum.Right)));
         }
 
         void Play_Click(object sender, TouchEvenArgs e)
         {
             this.ButtonClick.Play();
-            this.SceneManager.Navigate("Play", null, new Flow(Game, new FlowSetting(400, 0, FlowAspectEnum.ButtonRightLeft)));
+            this.SceneManager.Navigate("Play", null, new Flow(Game, new FlowSetting(400, 0, FlowAspectEnum.Left)));
         }
 
         void Play70_Click(object sender, TouchEvenArgs e)
         {
             this.ButtonClick.Play();
-            this.SceneManager.Navigate("Play", "play70", new Flow(Game, new FlowSetting(400, 0, FlowAspectEnum.ButtonRightLeft)));
+            this.SceneManager.Navigate("Play", "play70", new Flow(Game, new FlowSetting(400, 0, FlowAspectEnum.Left)));
         }
 
         protected override void OnBackButtonClick()

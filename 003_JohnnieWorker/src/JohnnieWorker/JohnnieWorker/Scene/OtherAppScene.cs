@@ -87,7 +87,7 @@ namespace JohnnieWorker.Scene
 
         protected override void OnBackButtonClick()
         {
-            this.SceneManager.Navigate("Menu", null, new Flow(Game, new FlowSetting(400, 0, FlowAspectEnum.ButtonRightLeft)));
+            this.SceneManager.Navigate("Menu", null, new Flow(Game, new FlowSetting(400, 0, FlowAspectEnum.Left)));
         }
     }
 }

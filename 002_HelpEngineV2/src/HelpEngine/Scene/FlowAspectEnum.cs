@@ -1,7 +1,0 @@
-namespace HelpEngineV2.Scene
-{
-    public enum FlowAspectEnum
-    {
-        Up,Buttom,Left,Right
-    }
-}
