@@ -79,8 +79,11 @@ namespace HelpEngineV2.Scene
         /// </summary>
         public override void Update(GameTime gameTime)
         {
-            if (GamePad.GetState(PlayerIndex.One).Buttons.Back == ButtonState.Pressed)
+            KeyboardState keys = Keyboard.GetState();
+            if (GamePad.GetState(PlayerIndex.One).Buttons.Back == ButtonState.Pressed ||
+                (keys.IsKeyDown(Keys.Escape) && PreviousKeys.IsKeyUp(Keys.Escape)))
                 OnBackButtonClick();
+            PreviousKeys = keys;
             float sec = (float)gameTime.ElapsedGameTime.TotalSeconds;
             if (Freezed) sec = 0;
             var Logics = new List<ILogicItem>(LogicList);
@@ -221,6 +224,10 @@ namespace HelpEngineV2.Scene
         /// 更新檢查
         /// </summary>
         protected bool IsUpdate = true;
+        /// <summary>
+        /// 上次更新時的鍵盤（桌面上以 Escape 為 Back 鍵）
+        /// </summary>
+        private static KeyboardState PreviousKeys;
 
         /// <summary>
         /// 場景到達事件
