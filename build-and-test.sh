@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
-# Installs what is missing (Debian packages, the dotnet tools), builds the content and the code,
-# and runs the tests, which start the game in a window under Xvfb.
+# Installs the Debian packages that are missing, builds the content and the code (the build restores
+# the dotnet tools), and runs the tests, which start the game in a window under Xvfb.
 set -euo pipefail
 cd "$(dirname "$0")"
 
@@ -11,7 +11,6 @@ if [ -n "$missing" ]; then
     apt-get update
     DEBIAN_FRONTEND=noninteractive apt-get install -y --no-install-recommends $missing
 fi
-dotnet tool restore
 
 # No sound card here: OpenAL's null device, else loading a SoundEffect throws.
 export ALSOFT_DRIVERS=null
