@@ -1,11 +1,15 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
 using HelpEngineV2.Controls;
 using HelpEngineV2.Input;
 using HelpEngineV2.Physics;
 using HelpEngineV2.Visual;
 using JohnnieWorker.Data;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
 using Xunit;
@@ -72,6 +76,13 @@ namespace JohnnieWorker.Tests
             first.CollisionEnabled = false;
             manager.Update(0);
             Assert.Empty(first.Hits);
+
+            first.CollisionEnabled = true;
+            other.CollisionEnabled = false;
+            other.Hits.Clear();
+            manager.Update(0);
+            Assert.Equal(new ICollisionable[] { silent }, first.Hits);
+            Assert.Empty(other.Hits);
         }
 
         class Box : VisualItem
@@ -108,6 +119,26 @@ namespace JohnnieWorker.Tests
             button.Visible = false;
             Tap(button, 5, inside, inside);
             Assert.Equal(1, clicks);
+        }
+
+        [Fact]
+        public void TextShownInAContentPresenterIsDrawnInTheDefaultFont()
+        {
+            Play.Run(play =>
+            {
+                GraphicsDevice device = play.Game.GraphicsDevice;
+                RenderTarget2D target = new RenderTarget2D(device, 100, 40);
+                SpriteBatch sprite = new SpriteBatch(device);
+                device.SetRenderTarget(target);
+                device.Clear(Color.Transparent);
+                sprite.Begin();
+                new ContentPresenter { Content = "Play" }.Draw(sprite, 0);
+                sprite.End();
+                device.SetRenderTarget(null);
+                Color[] pixels = new Color[100 * 40];
+                target.GetData(pixels);
+                Assert.Contains(pixels, pixel => pixel.A > 0);
+            });
         }
 
         class Finger : ITouchable
@@ -150,14 +181,47 @@ namespace JohnnieWorker.Tests
             });
         }
 
+        [DllImport("libSDL2-2.0.so.0")]
+        static extern int SDL_JoystickAttachVirtual(int type, int axes, int buttons, int hats);
+        [DllImport("libSDL2-2.0.so.0")]
+        static extern IntPtr SDL_JoystickOpen(int index);
+        [DllImport("libSDL2-2.0.so.0")]
+        static extern int SDL_JoystickSetVirtualButton(IntPtr joystick, int button, byte value);
+        [DllImport("libSDL2-2.0.so.0")]
+        static extern void SDL_JoystickUpdate();
+
         [Fact]
-        public void EscapeHeldThroughATransitionActsOnce()
+        public void BackHeldThroughATransitionActsOnce()
         {
             Play.Run(play =>
             {
                 play.Touch(621, 425);
                 play.Seconds(2.2);
                 play.Key(Keys.Escape, 90);
+                Assert.Equal("Menu", play.Scene.Name);
+                Assert.False(play.Exiting);
+
+                // The phone's Back button, as a game controller's: a virtual one in the SDL that MonoGame loaded,
+                // its buttons in SDL's order (Back is 4)
+                play.Touch(621, 425);
+                play.Seconds(2.2);
+                NativeLibrary.SetDllImportResolver(typeof(RuleTests).Assembly, (name, assembly, path) =>
+                    (IntPtr)typeof(Game).Assembly.GetType("Sdl").GetField("NativeLibrary", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(null));
+                int index = SDL_JoystickAttachVirtual(1, 6, 15, 0);
+                IntPtr pad = SDL_JoystickOpen(index);
+                typeof(GamePad).GetMethod("AddDevice", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { index });
+                try
+                {
+                    SDL_JoystickSetVirtualButton(pad, 4, 1);
+                    SDL_JoystickUpdate();
+                    play.Seconds(3);
+                }
+                finally
+                {
+                    SDL_JoystickSetVirtualButton(pad, 4, 0);
+                    SDL_JoystickUpdate();
+                }
+                play.Frames(1);
                 Assert.Equal("Menu", play.Scene.Name);
                 Assert.False(play.Exiting);
             });

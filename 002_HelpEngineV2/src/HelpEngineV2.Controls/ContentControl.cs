@@ -294,7 +294,7 @@ namespace HelpEngineV2.Controls
                 VisualItem = _Content as VisualItem;
                 return;
             }
-            TextBlock item = new TextBlock();
+            TextBlock item = new TextBlock("DefaultFont");
             item.Text = _Content.ToString();
             VisualItem = item;
         }

@@ -41,7 +41,7 @@ namespace HelpEngineV2.Physics
                         ICollisionable itemj = CollisionList[j];
                         ICollisionable itemi = CollisionList[i];
 
-                        if (!itemj.OnlyCollisionDifferent || itemj.GetType() != itemi.GetType())
+                        if (itemj.CollisionEnabled && (!itemj.OnlyCollisionDifferent || itemj.GetType() != itemi.GetType()))
                             if (itemi.Bounding.Intersects(itemj.Bounding))
                             {
                                 if (itemi.NeedCallMethod) 

@@ -80,10 +80,12 @@ namespace HelpEngineV2.Scene
         public override void Update(GameTime gameTime)
         {
             KeyboardState keys = Keyboard.GetState();
-            if (GamePad.GetState(PlayerIndex.One).Buttons.Back == ButtonState.Pressed ||
+            ButtonState back = GamePad.GetState(PlayerIndex.One).Buttons.Back;
+            if ((back == ButtonState.Pressed && PreviousBack == ButtonState.Released) ||
                 (keys.IsKeyDown(Keys.Escape) && PreviousKeys.IsKeyUp(Keys.Escape)))
                 OnBackButtonClick();
             PreviousKeys = keys;
+            PreviousBack = back;
             float sec = (float)gameTime.ElapsedGameTime.TotalSeconds;
             if (Freezed) sec = 0;
             var Logics = new List<ILogicItem>(LogicList);
@@ -228,6 +230,10 @@ namespace HelpEngineV2.Scene
         /// 上次更新時的鍵盤（桌面上以 Escape 為 Back 鍵）
         /// </summary>
         private static KeyboardState PreviousKeys;
+        /// <summary>
+        /// 上次更新時的 Back 按鈕
+        /// </summary>
+        private static ButtonState PreviousBack;
 
         /// <summary>
         /// 場景到達事件
