@@ -7,6 +7,6 @@ namespace HelpEngineData
     {
         public Rectangle Source;
         public Vector2 Origin;
-        public float StaySecond;
+        public float StayMilliseconds;
     }
 }

@@ -37,7 +37,7 @@ namespace HelpEngineData
                 {
                     frames[j] = new AnimationFrame();
                     frames[j].Source = input.ReadObject<Rectangle>();
-                    frames[j].StaySecond = input.ReadInt32();
+                    frames[j].StayMilliseconds = input.ReadInt32();
                     frames[j].Origin=input.ReadVector2();
 
                 }

@@ -71,7 +71,7 @@ namespace JohnnieWorker.Tests
                 Assert.Same(AssetManager.GetTexture2D("Run"), run.Picture);
                 Assert.Equal(2, run.FrameCount);
                 Assert.Equal(new Rectangle(0, 0, 50, 60), run[1].Source);
-                Assert.Equal(150, run[1].StaySecond);
+                Assert.Equal(150, run[1].StayMilliseconds);
                 Assert.Equal(new Vector2(25, 0), run[1].Origin);
                 Assert.Equal(3, AssetManager.GetAnimationData("Die").FrameCount);
 

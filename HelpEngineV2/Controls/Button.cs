@@ -19,10 +19,10 @@ namespace HelpEngineV2.Controls
             prePosition = Position;
             preScale = Scale;
 
-            float temp = 5f / Content.Width;
-            Scale -= temp;
-            Position.X += Content.Width * (temp / 2);
-            Position.Y += Content.Height * (temp / 2);
+            float shrink = 5f / Content.Width;
+            Scale -= shrink;
+            Position.X += Content.Width * (shrink / 2);
+            Position.Y += Content.Height * (shrink / 2);
 
             base.OnPressed(e);
         }

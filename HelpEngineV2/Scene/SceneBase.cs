@@ -175,7 +175,7 @@ namespace HelpEngineV2.Scene
         /// <summary>
         /// 取得場景中登錄元件
         /// </summary>
-        public IEnumerable<T> GetLoginItems<T>()
+        public IEnumerable<T> GetLogicItems<T>()
         {
             return LogicList.OfType<T>();
         }

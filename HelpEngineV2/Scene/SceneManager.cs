@@ -11,7 +11,7 @@ namespace HelpEngineV2.Scene
    /// </summary>
     public class SceneManager
     {
-        static SceneManager Maneger = null;
+        static SceneManager Manager = null;
 
         public SceneBase CurrentScene { get; private set; }
         Game Game;
@@ -41,7 +41,7 @@ namespace HelpEngineV2.Scene
         /// <param name="game"></param>
         public static void InitializeSceneManager(Game game)
         {
-            Maneger = new SceneManager(game);
+            Manager = new SceneManager(game);
         }
 
         SceneManager(Game game)
@@ -57,7 +57,7 @@ namespace HelpEngineV2.Scene
         /// <param name="state">传递状态</param>
         public static void StartScene(string name, object state)
         {
-            Maneger.Navigate(name, state);
+            Manager.Navigate(name, state);
         }
 
         /// <summary>
@@ -66,12 +66,12 @@ namespace HelpEngineV2.Scene
         /// <param name="scene"></param>
         public static void LoadScene(SceneBase scene)
         {
-            if (Maneger.ScenePool.ContainsKey(scene.Name))
-                Maneger.ScenePool[scene.Name] = scene;
+            if (Manager.ScenePool.ContainsKey(scene.Name))
+                Manager.ScenePool[scene.Name] = scene;
             else
             {
-                Maneger.ScenePool.Add(scene.Name, scene);
-                scene.LoadSceneManager(Maneger);
+                Manager.ScenePool.Add(scene.Name, scene);
+                scene.LoadSceneManager(Manager);
                 scene.Initialize();
             }
         }

@@ -106,7 +106,7 @@ namespace HelpEngineV2.Visual
         {
             Origin = AnimationData[AnimationIndex].Origin;
             Source = AnimationData[AnimationIndex].Source;
-            StaySecond = AnimationData[AnimationIndex].StaySecond / 1000f;
+            StaySecond = AnimationData[AnimationIndex].StayMilliseconds / 1000f;
         }
         #endregion
         #endregion

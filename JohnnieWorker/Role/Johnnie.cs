@@ -329,7 +329,7 @@ namespace JohnnieWorker.Role
             }
             else if (other is FallBlock)
             {
-                if (State == JohnnieStateEnum.Move && AsmeAspect(other as FallBlock))
+                if (State == JohnnieStateEnum.Move && SameAspect(other as FallBlock))
                 {
                     ActionFall();
                 }
@@ -375,7 +375,7 @@ namespace JohnnieWorker.Role
             }
         }
 
-        bool AsmeAspect(FallBlock fallBlock)
+        bool SameAspect(FallBlock fallBlock)
         {
             if (this.Velocity.X < 0 && fallBlock.Aspect == AspectEnum.Left)
             {

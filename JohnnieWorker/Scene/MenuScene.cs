@@ -36,10 +36,10 @@ namespace JohnnieWorker.Scene
             TopScore.Rotation = MathHelper.ToRadians(-10);
             SetTopScore();
 
-            Button Rank = new Button();
-            Rank.Content = AssetManager.GetImage("Play");
-            Rank.Position = new Vector2(400, 148);
-            Rank.Click += new EventHandler<TouchEvenArgs>(Play_Click);
+            Button Play = new Button();
+            Play.Content = AssetManager.GetImage("Play");
+            Play.Position = new Vector2(400, 148);
+            Play.Click += new EventHandler<TouchEvenArgs>(Play_Click);
 
             Play70 = new Button();
             Play70.Content = AssetManager.GetImage("PlayBegin70");
@@ -64,8 +64,8 @@ namespace JohnnieWorker.Scene
                 screen.AddItem(new PuzzleItemData(i.ToString(), img, new Vector2(0, -13+i * 40)));
             }
 #endregion
-            Image img2 = AssetManager.GetImage("Johnnie");
-            img2.Position = new Vector2(70, 80);
+            Image JohnnieImage = AssetManager.GetImage("Johnnie");
+            JohnnieImage.Position = new Vector2(70, 80);
 
             Image JohnnieTitle = AssetManager.GetImage("JohnnieTitle");
             JohnnieTitle.Position = new Vector2(155, 10);
@@ -76,9 +76,9 @@ namespace JohnnieWorker.Scene
             AddItem(screen);
             AddItem(JohnnieTitle);
             AddItem(WorkerTitle);
-            AddItem(img2);
+            AddItem(JohnnieImage);
             AddItem(TopScore);
-            AddItem(Rank);
+            AddItem(Play);
             AddItem(Play70);
             AddItem(Other);
 

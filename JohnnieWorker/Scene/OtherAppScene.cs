@@ -35,11 +35,11 @@ namespace JohnnieWorker.Scene
 
             base.AddItem(screen);
 
-            Button OtherScreen1Button = new Button();
-            OtherScreen1Button.Content = AssetManager.GetImage("MyComicPhotoFree");
-            OtherScreen1Button.Position = new Vector2(320, 80);
-            OtherScreen1Button.Click += new EventHandler<TouchEvenArgs>(MyComicPhoto_Click);
-            base.AddItem(OtherScreen1Button);
+            Button MyComicPhotoButton = new Button();
+            MyComicPhotoButton.Content = AssetManager.GetImage("MyComicPhotoFree");
+            MyComicPhotoButton.Position = new Vector2(320, 80);
+            MyComicPhotoButton.Click += new EventHandler<TouchEvenArgs>(MyComicPhoto_Click);
+            base.AddItem(MyComicPhotoButton);
 
             Button SeparateGarbageButton = new Button();
             SeparateGarbageButton.Content = AssetManager.GetImage("SeparateGarbage");
