@@ -22,9 +22,6 @@ namespace HelpEngineV2.Controls
         /// 可使用
         /// </summary>
         protected bool _IsEnabled;
-        private EventHandler ContentChangedHandler;
-
-        private EventHandler EnabledChangedHandler;
         #endregion
 
         #region Propertys
@@ -87,72 +84,12 @@ namespace HelpEngineV2.Controls
         /// <summary>
         /// 呈現內容物件改變事件
         /// </summary>
-        public event EventHandler ContentChanged
-        {
-            add
-            {
-                EventHandler handler2,
-                          handler = this.ContentChangedHandler;
-                do
-                {
-                    handler2 = handler;
-                    EventHandler handler3 = (EventHandler)Delegate.Combine(
-                        handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(
-                        ref this.ContentChangedHandler, handler3, handler2);
-                }
-                while (handler != handler2);
-            }
-            remove
-            {
-                EventHandler handler2,
-                              handler = this.ContentChangedHandler;
-                do
-                {
-                    handler2 = handler;
-                    EventHandler handler3 = (EventHandler)Delegate.Remove(
-                        handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(
-                        ref this.ContentChangedHandler, handler3, handler2);
-                }
-                while (handler != handler2);
-            }
-        }
+        public event EventHandler ContentChanged;
 
         /// <summary>
         /// 可使用改變事件
         /// </summary>
-        public event EventHandler EnabledChanged
-        {
-            add
-            {
-                EventHandler handler2,
-                          handler = this.EnabledChangedHandler;
-                do
-                {
-                    handler2 = handler;
-                    EventHandler handler3 = (EventHandler)Delegate.Combine(
-                        handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(
-                        ref this.EnabledChangedHandler, handler3, handler2);
-                }
-                while (handler != handler2);
-            }
-            remove
-            {
-                EventHandler handler2,
-                              handler = this.EnabledChangedHandler;
-                do
-                {
-                    handler2 = handler;
-                    EventHandler handler3 = (EventHandler)Delegate.Remove(
-                        handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(
-                        ref this.EnabledChangedHandler, handler3, handler2);
-                }
-                while (handler != handler2);
-            }
-        }
+        public event EventHandler EnabledChanged;
         #endregion
 
         #endregion
@@ -187,14 +124,14 @@ namespace HelpEngineV2.Controls
         /// </summary>
         protected virtual void OnContentChanged(VisualItem oldContent, VisualItem newContent)
         {
-            if (ContentChangedHandler != null) ContentChangedHandler(this, null);
+            if (ContentChanged != null) ContentChanged(this, null);
         }
         /// <summary>
         /// 可使用改變
         /// </summary>
         protected virtual void OnEnabledChanged(bool oldIsEnabled, bool newIsEnabled)
         {
-            if (EnabledChangedHandler != null) EnabledChangedHandler(this, null);
+            if (EnabledChanged != null) EnabledChanged(this, null);
         }
 
         #endregion

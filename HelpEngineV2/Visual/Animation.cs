@@ -28,7 +28,6 @@ namespace HelpEngineV2.Visual
         /// 停留時間
         /// </summary>
         private float StaySecond;
-        private EventHandler StopedHandler;
         #endregion
 
         #region Method
@@ -93,7 +92,7 @@ namespace HelpEngineV2.Visual
                 else
                 {
                     Stop = true;
-                    if (StopedHandler != null) StopedHandler(this, null);
+                    if (Stoped != null) Stoped(this, null);
                 }
             }
             if (!Stop)
@@ -115,37 +114,7 @@ namespace HelpEngineV2.Visual
         /// <summary>
         /// 停止時所觸發事件
         /// </summary>
-        public event EventHandler Stoped
-        {
-            add
-            {
-                EventHandler handler2,
-                          handler = this.StopedHandler;
-                do
-                {
-                    handler2 = handler;
-                    EventHandler handler3 = (EventHandler)Delegate.Combine(
-                        handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(
-                        ref this.StopedHandler, handler3, handler2);
-                }
-                while (handler != handler2);
-            }
-            remove
-            {
-                EventHandler handler2,
-                              handler = this.StopedHandler;
-                do
-                {
-                    handler2 = handler;
-                    EventHandler handler3 = (EventHandler)Delegate.Remove(
-                        handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(
-                        ref this.StopedHandler, handler3, handler2);
-                }
-                while (handler != handler2);
-            }
-        }
+        public event EventHandler Stoped;
         #endregion
 
     }
