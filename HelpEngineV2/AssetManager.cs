@@ -70,9 +70,7 @@ namespace HelpEngineV2
         /// </summary>
         public static Image GetImage(string name)
         {
-            ImageData data = AssetManager.GetImageData(name);
-           Image img = new Image(data);
-            return img;
+            return new Image(GetImageData(name));
         }
         /// <summary>
         /// 取得AnimationData
@@ -86,9 +84,7 @@ namespace HelpEngineV2
         /// </summary>
         public static Animation GetAnimation(string name)
         {
-            var data = GetAnimationData(name);
-            var anim = new Animation(data);
-            return anim;
+            return new Animation(GetAnimationData(name));
         }
         #endregion
         #endregion

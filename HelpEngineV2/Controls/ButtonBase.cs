@@ -87,7 +87,7 @@ namespace HelpEngineV2.Controls
         {
             if (_DisabledContent != null)
             {
-                if (oldIsEnabled = !newIsEnabled)
+                if (!newIsEnabled)
                 {
                     this.EnabledContent = Content;
                     Content = DisabledContent;

@@ -57,7 +57,7 @@ namespace HelpEngineV2.Input
 
               if (touch.Id != HandledID)
               {
-                   e = new TouchEvenArgs(i, touchs[i]);
+                   e = new TouchEvenArgs(i, touch);
 
                   foreach (ITouchable item in TouchList)
                   {

@@ -241,8 +241,7 @@ namespace JohnnieWorker.Scene
 
         public override void Update(GameTime gameTime)
         {
-            var deltaSpan = gameTime.ElapsedGameTime;
-            var delta = (float)deltaSpan.TotalSeconds;
+            var delta = (float)gameTime.ElapsedGameTime.TotalSeconds;
 
             if (die >= 3)
             {
