@@ -14,9 +14,9 @@ using Xunit;
 namespace JohnnieWorker.Tests
 {
     /// <summary>
-    /// One test a job of the game, run as a player runs it: through Game1 started as the Program starts it
+    /// One test for each thing the game does, played as a player plays it: through Game1 started as the Program starts it
     /// </summary>
-    public class JobTests
+    public class GameTests
     {
         static string Score(Play play)
         {

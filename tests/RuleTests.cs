@@ -17,7 +17,7 @@ using Xunit;
 namespace JohnnieWorker.Tests
 {
     /// <summary>
-    /// The rules that the jobs rest on
+    /// The rules that the game rests on
     /// </summary>
     public class RuleTests
     {
