@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using HelpEngineData;
 using HelpEngineV2;
 using HelpEngineV2.Controls;
@@ -47,6 +48,12 @@ namespace JohnnieWorker.Tests
                 Assert.Equal("Menu", play.Scene.Name);
                 Assert.Equal(3, play.Scene.GetVisualItems<Button>().Count());
                 Assert.Null(play.Scene.GetVisualItems<TextBlock>().Single().Text);
+
+                // Started again on the scene shown, the menu stays shown
+                SceneManager.StartScene("Menu", null);
+                play.Frames(1);
+                Assert.Equal("Menu", play.Scene.Name);
+                Assert.Contains(play.Scene, play.Game.Components);
             });
         }
 
@@ -89,10 +96,12 @@ namespace JohnnieWorker.Tests
             Play.Run(play =>
             {
                 play.Touch(470, 183);
-                Assert.Single(play.Game.Components.OfType<Flow>());
+                Flow flow = Assert.Single(play.Game.Components.OfType<Flow>());
                 play.Seconds(2.2);
                 Assert.Equal("Play", play.Scene.Name);
                 Assert.Empty(play.Game.Components.OfType<Flow>());
+                foreach (string screen in new[] { "from", "to" })
+                    Assert.True(((RenderTarget2D)typeof(Flow).GetField(screen, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(flow)).IsDisposed);
                 Assert.Single(play.Workers);
                 play.Seconds(new JohnnieLevelData()[0].WaitTime + 0.1);
                 Assert.Equal(2, play.Workers.Count());
@@ -268,6 +277,8 @@ namespace JohnnieWorker.Tests
         {
             Play.Run(play =>
             {
+                // A scene loaded again under its name takes the place of the first one, and works as it
+                SceneManager.LoadScene(new JohnnieWorker.Scene.OtherAppScene(play.Game, "OtherApp"));
                 play.Touch(621, 425);
                 play.Seconds(2.2);
                 play.Key(Keys.Escape);

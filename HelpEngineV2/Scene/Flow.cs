@@ -80,6 +80,16 @@ namespace HelpEngineV2.Scene
             base.LoadContent();
         }
         /// <summary>
+        /// 釋放內容
+        /// </summary>
+        protected override void UnloadContent()
+        {
+            from.Dispose();
+            to.Dispose();
+            Sprite.Dispose();
+            base.UnloadContent();
+        }
+        /// <summary>
         /// 更新
         /// </summary>
         public override void Update(GameTime gameTime)

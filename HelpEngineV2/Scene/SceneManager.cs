@@ -71,9 +71,9 @@ namespace HelpEngineV2.Scene
             else
             {
                 Manager.ScenePool.Add(scene.Name, scene);
-                scene.LoadSceneManager(Manager);
-                scene.Initialize();
             }
+            scene.LoadSceneManager(Manager);
+            scene.Initialize();
         }
 
         /// <summary>
@@ -104,7 +104,8 @@ namespace HelpEngineV2.Scene
                 newScene.Enabled = false;
                 newScene.Visible = false;
                 //添加下一场景
-                Game.Components.Add(newScene);
+                if (newScene != CurrentScene)
+                    Game.Components.Add(newScene);
 
                 //判断有没有切换场景
                 if (transition != null)
@@ -129,7 +130,8 @@ namespace HelpEngineV2.Scene
         void Navigated(SceneBase toScene, object state)
         {
             toScene.OnNavigatedTo(new NavigationEventArgs(CurrentScene, state));
-            Game.Components.Remove(CurrentScene);
+            if (CurrentScene != toScene)
+                Game.Components.Remove(CurrentScene);
             //显示下个场景
             CurrentScene = toScene;
             toScene.Enabled = true;
@@ -146,6 +148,7 @@ namespace HelpEngineV2.Scene
             TransitionScene scene = sender as TransitionScene;
             scene.TransitionComplated -= new EventHandler(transition_TransitionComplated);
             Game.Components.Remove(scene);
+            scene.Dispose();
 
             Navigated(scene.ToScene, TempState);
         }
