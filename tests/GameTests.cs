@@ -282,6 +282,8 @@ namespace JohnnieWorker.Tests
                 play.Touch(621, 425);
                 play.Seconds(2.2);
                 play.Key(Keys.Escape);
+                // Back again while the menu slides in is not a second way there
+                play.Key(Keys.Escape);
                 play.Seconds(2.2);
                 Assert.Equal("Menu", play.Scene.Name);
                 Assert.False(play.Exiting);

@@ -84,9 +84,13 @@ namespace HelpEngineV2.Scene
         /// </summary>
         protected override void UnloadContent()
         {
-            from.Dispose();
-            to.Dispose();
-            Sprite.Dispose();
+            //未加入的轉場沒有內容
+            if (Sprite != null)
+            {
+                from.Dispose();
+                to.Dispose();
+                Sprite.Dispose();
+            }
             base.UnloadContent();
         }
         /// <summary>

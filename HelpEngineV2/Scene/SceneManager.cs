@@ -91,7 +91,8 @@ namespace HelpEngineV2.Scene
         /// <param name="name"></param>
         public void Navigate(string name, object state, TransitionScene transition)
         {
-            if (ScenePool.ContainsKey(name))
+            //正在切换进来的场景不再切换
+            if (ScenePool.ContainsKey(name) && (ScenePool[name] == CurrentScene || !Game.Components.Contains(ScenePool[name])))
             {
                 //获取下个场景
                 TempState = state;
